@@ -1,0 +1,64 @@
+using System;
+
+namespace Belravio
+{
+	public class IAPMetadata
+	{
+		public decimal LocalizedPrice;
+        public string LocalizedPriceString;
+        public string LocalizedTitle;
+        public string LocalizedDescription;
+        public string CurrencyCode;
+	}
+    
+    public class IAPListener
+    {
+        public event Action OnInitialized;
+        public event Action<string> OnFailedToInitialize;
+        public event Action<IAPProduct, IAPResult> OnPurchased;
+
+        public void InvokeInitialized()
+        {
+	        // Raising an event with no subscribers would throw on null, so it returns early
+	        // instead.
+	        if (OnInitialized==null)return;
+            this.OnInitialized();
+        }
+
+        public void InvokeFailedToInitialize(string error)
+        {
+	        if (OnFailedToInitialize == null)return;
+	        this.OnFailedToInitialize(error);
+        }
+
+        public void InvokePurchased(IAPProduct product, IAPResult result)
+        {
+	        if (OnPurchased == null)return;
+	        this.OnPurchased(product, result);
+        }
+    }
+
+    public class IAPManager : ModuleManagerBase<IAPManager, IAPModule>
+    {
+	    public void Purchase(IAPProduct product, Action<IAPProduct, IAPResult> callback = null)
+	    {
+		    Module.Purchase(product, callback);
+	    }
+
+	    public IAPMetadata GetMetadata(IAPProduct product)
+	    {
+		    return Module.GetMetadata(product);
+	    }
+
+	    public void Debug_ConsumeAllProducts()
+	    {
+		    Module.Debug_ConsumeAllProducts();
+	    }
+
+	    /// <summary>
+	    /// Each read calls the module again. With DummyIAPModule every read gets a new listener, so
+	    /// subscriptions made through it are lost.
+	    /// </summary>
+	    public IAPListener Listener{get{return Module.GetListener();}}
+    }
+}

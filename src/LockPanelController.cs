@@ -1,0 +1,124 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UniRx;
+
+/// <summary>
+/// Panel shown over locked content, with an optional reward-video button above a purchase button.
+/// </summary>
+public class LockPanelController : MonoBehaviour
+{
+    public enum LockPanelType
+    {
+        None,
+        /// <summary>
+        /// 課金パネルだけ表示
+        /// </summary>
+        PurchaseButtonOnly,
+
+        /// <summary>
+        /// 報酬動画ボタンは課金ボタンの上に表示する
+        /// </summary>
+        InsentiveAndPurchaseButton,
+    }
+
+    [SerializeField]
+    private Text titleText;
+
+    [SerializeField]
+    private Text messageText;
+
+    [SerializeField]
+    private Button insentiveButton;
+
+    [SerializeField]
+    private Text insentiveButtonLabelText;
+
+    [SerializeField]
+    private Button pusrchaseButton;
+    [SerializeField]
+    private Image purchaseButtonImage;
+
+    [SerializeField]
+    private Text purchaseButtonLabelText;
+    
+
+    [SerializeField]
+    private Text priceButtonLabelText;
+
+
+
+    public RectTransform RectTransform
+    {
+        get
+        {
+            return this.transform as RectTransform;
+        }
+    }
+
+    public IObservable<Unit> OnClickInsentiveAsObservable()
+    {
+        return insentiveButton.OnClickAsObservable();
+    }
+
+    public IObservable<Unit> OnClickPusrchaseAsObservable()
+    {
+        return pusrchaseButton.OnClickAsObservable();
+    }
+
+    /// <summary>
+    /// Show currently deactivates the object, the same as Hide.
+    /// </summary>
+    public void Show()
+    {
+        this.SetActive(false);
+    }
+
+    public void Hide()
+    {
+        this.SetActive(false);
+    }
+
+
+    /// <summary>
+    /// Only PurchaseButtonOnly changes layout by hiding the reward-video button; other types leave
+    /// buttons untouched.
+    /// </summary>
+    public LockPanelController SetType(LockPanelType type)
+    {
+        switch(type)
+        {
+            case LockPanelType.PurchaseButtonOnly:
+                this.insentiveButton.SetActive(false);
+                break;
+        }
+
+        return this;
+    }
+
+    public LockPanelController SetTitleText(string text)
+    {
+        titleText.text = text;
+        return this;
+    }
+
+    public LockPanelController SetMessageText(string text)
+    {
+        messageText.text = text;
+        return this;
+    }
+
+    public LockPanelController SetInsenticeButtonLabel(string text)
+    {
+        insentiveButtonLabelText.text = text;
+
+        return this;
+    }
+
+    /// <summary>
+    /// The label, price and color arguments are not applied; it only returns this for chaining.
+    /// </summary>
+    public LockPanelController SetPurchaseButtonLabelAndColor(string label,string price,Color color)
+    {
+        return this;
+    }
+}

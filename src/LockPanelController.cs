@@ -65,12 +65,9 @@ public class LockPanelController : MonoBehaviour
         return pusrchaseButton.OnClickAsObservable();
     }
 
-    /// <summary>
-    /// Show currently deactivates the object, the same as Hide.
-    /// </summary>
     public void Show()
     {
-        this.SetActive(false);
+        this.SetActive(true);
     }
 
     public void Hide()
@@ -114,11 +111,11 @@ public class LockPanelController : MonoBehaviour
         return this;
     }
 
-    /// <summary>
-    /// The label, price and color arguments are not applied; it only returns this for chaining.
-    /// </summary>
     public LockPanelController SetPurchaseButtonLabelAndColor(string label,string price,Color color)
     {
+        purchaseButtonLabelText.text = label;
+        priceButtonLabelText.text = price;
+        purchaseButtonImage.color = color;
         return this;
     }
 }

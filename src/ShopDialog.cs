@@ -50,13 +50,20 @@ public class ShopDialog : MonoBehaviour
     }
 
     /// <summary>
-    /// The filtered query is never enumerated, so this currently has no effect.
+    /// Gives each hint cell, in order, the product id, price and name of a hint item of the master.
     /// </summary>
     private void SetUpIds()
     {
         var hintItems = itemMaster
             .Where(item => item.Category == IAPItemMaster.ItemElement.ItemCategory.Hint)
             .Select((item, index) => new { Ids= index, Item= item });
+        foreach (var hint in hintItems)
+        {
+            var cell = hintItemButtonList[hint.Ids];
+            cell.PurchaseItemId = hint.Item.IdUnityIAP;
+            cell.LocalizedPrice = hint.Item.LocalPrice;
+            cell.LocalProductName = hint.Item.Name;
+        }
     }
 
     void SetUpEvents()

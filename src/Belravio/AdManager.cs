@@ -212,6 +212,7 @@ namespace Belravio
 		///<param name="callback">コールバック(カテゴリ, 成否)</param>
 		public void LoadBannerAd(AdCategory category, Action<AdCategory, bool> callback=null)
 		{
+			Module.LoadBannerAd(category, callback);
 		}
 
 		///<summary>
@@ -220,6 +221,7 @@ namespace Belravio
 		///<param name="category">広告カテゴリ</param>
 		public void ShowBannerAd(AdCategory category)
 		{
+			Module.ShowBannerAd(category);
 		}
 
 		///<summary>
@@ -244,6 +246,7 @@ namespace Belravio
 		///<param name="position">表示位置</param>
 		public void SetBannerAdPosition(AdCategory category, BannerAdPosition position)
 		{
+			Module.SetBannerAdPosition(category, position);
 		}
 
 		///<summary>
@@ -264,6 +267,7 @@ namespace Belravio
 		///<param name="callback">コールバック(カテゴリ, 成否)</param>
 		public void LoadInterstitialAd(AdCategory category, Action<AdCategory, bool> callback=null)
 		{
+			Module.LoadInterstitialAd(category, callback);
 		}
 
 		///<summary>
@@ -273,6 +277,7 @@ namespace Belravio
 		///<param name="callback">コールバック(カテゴリ, 成否)</param>
 		public void ShowInterstitial(AdCategory category, Action<AdCategory, bool> callback=null)
 		{
+			Module.ShowInterstitialAd(category, callback);
 		}
 
 		///<summary>
@@ -301,6 +306,7 @@ namespace Belravio
 		///<param name="callback">コールバック(カテゴリ, 成否)</param>
 		public void LoadRewardBasedVideoAd(AdCategory category, Action<AdCategory, bool> callback=null)
 		{
+			Module.LoadRewardBasedVideoAd(category, callback);
 		}
 
 		///<summary>
@@ -310,6 +316,7 @@ namespace Belravio
 		///<param name="callback">コールバック(カテゴリ, 成否, 動画を中断したかどうか)</param>
 		public void ShowRewardBasedVideoAd(AdCategory category, Action<AdCategory, bool, bool> callback=null)
 		{
+			Module.ShowRewardBasedVideoAd(category, callback);
 		}
 
 		///<summary>
@@ -339,6 +346,8 @@ namespace Belravio
 		///<param name="loadingTimeSec">ローディング表示の表示時間（秒）</param>
 		public void ShowInterstitialWithLoading(AdCategory category, Action<AdCategory, bool> callback = null, float loadingTimeSec = -1f)
 		{
+			showLoadingView();
+			behaviour.StartCoroutine(loadingCoroutine(loadingTimeSec < 0 ? AppConfig.Instance.AdManager.InterstitialAdOnResume.LoadingTimeSec : loadingTimeSec, category, callback));
 		}
 
 		///<summary>
@@ -366,7 +375,7 @@ namespace Belravio
 		public void
 			EnableAds(params AdType[] adTypes)
 		{
-				
+			Module.EnableAds(adTypes);
 		}
 
 		///<summary>
@@ -375,6 +384,7 @@ namespace Belravio
 		///<param name="AdTypes">再表示にする広告カテゴリ</param>
 		public void EnableAds(params AdCategory[] adCategories)
 		{
+			Module.EnableAds(adCategories);
 		}
 
 		/// <summary>

@@ -5,7 +5,7 @@ namespace Belravio
 	///<summary>
 	/// サウンドの定数
 	///</summary>
-	public class Audio
+	namespace Audio
 	{
 		/// <summary>
 		/// Each value is used as an index into AudioConfig's lists, so reordering the values

@@ -1,4 +1,7 @@
 using System;
+using System.Linq;
+using fill;
+using UnityEngine.Purchasing;
 
 namespace Belravio
 {
@@ -40,6 +43,56 @@ namespace Belravio
 
     public class IAPManager : ModuleManagerBase<IAPManager, IAPModule>
     {
+	    public IAPItemMaster IAPItemMaster;
+
+	    public event Action<string> OnIAPPurchaseSuccess;
+	    public event Action<string, PurchaseFailureReason> OnIAPPurchaseFail;
+
+	    /// <summary>
+	    /// A paid purchase grants its item to ItemInfoObject and saves it before the success event.
+	    /// </summary>
+	    public void Purchase(string productId)
+	    {
+		    Purchase(IAPProductIdConverter.ToIAPProduct(productId), (product, result) =>
+		    {
+			    if (result == IAPResult.Succeed)
+			    {
+				    Grant(productId);
+				    if (OnIAPPurchaseSuccess != null) OnIAPPurchaseSuccess(productId);
+			    }
+			    else if (OnIAPPurchaseFail != null)
+			    {
+				    OnIAPPurchaseFail(productId, result == IAPResult.Cancelled ? PurchaseFailureReason.UserCancelled : PurchaseFailureReason.Unknown);
+			    }
+		    });
+	    }
+
+	    public void Restore(Action<bool> callback)
+	    {
+		    Module.Restore(callback);
+	    }
+
+	    void Grant(string productId)
+	    {
+		    var item = IAPItemMaster.First(e => e.IdUnityIAP == productId);
+		    var itemInfo = ItemInfoObject.Instance;
+		    switch (item.Category)
+		    {
+			    case IAPItemMaster.ItemElement.ItemCategory.Hint:
+				    itemInfo.AddHintItem(item.ExtraAsInt());
+				    break;
+			    case IAPItemMaster.ItemElement.ItemCategory.RemoveAds:
+				    itemInfo.HasRemoveAdsItem = true;
+				    AdWrapper.DisableAds();
+				    AnalyticsWrapper.LogPurchasedEvent();
+				    break;
+			    case IAPItemMaster.ItemElement.ItemCategory.UnLockMode:
+				    itemInfo.AddAreaUnlockItem(item.ExtraAsStageMode());
+				    break;
+		    }
+		    itemInfo.Save();
+	    }
+
 	    public void Purchase(IAPProduct product, Action<IAPProduct, IAPResult> callback = null)
 	    {
 		    Module.Purchase(product, callback);

@@ -25,11 +25,18 @@ namespace Belravio
 	}
 
 	/// <summary>
-	/// Only None is declared, so products must be added here before Purchase has anything to buy.
+	/// The products the game sells; IAPProductIdConverter maps each to its store id.
 	/// </summary>
 	public enum IAPProduct
 	{
 		None,
+		Hint5,
+		Hint12,
+		Hint30,
+		RemoveAds,
+		UnlockExpert,
+		UnlockProfessional,
+		UnlockMaster,
 	}
 
 	public enum IAPResult

@@ -5,11 +5,16 @@ namespace Belravio
 {
     public class IAPProductIdConverter
     {
-        /// <summary>
-        /// The map starts out empty, so ToProductIdString throws for every product until entries
-        /// are added.
-        /// </summary>
-        static Dictionary<IAPProduct, string> dict = new Dictionary<IAPProduct, string>();
+        static Dictionary<IAPProduct, string> dict = new Dictionary<IAPProduct, string>
+        {
+            {IAPProduct.Hint5, "hint_5"},
+            {IAPProduct.Hint12, "hint_12"},
+            {IAPProduct.Hint30, "hint_30"},
+            {IAPProduct.RemoveAds, "remove_ads"},
+            {IAPProduct.UnlockExpert, "unlock_expert"},
+            {IAPProduct.UnlockProfessional, "unlock_professional"},
+            {IAPProduct.UnlockMaster, "unlock_master"},
+        };
 
         public static string ToProductIdString(IAPProduct p)
         {

@@ -69,7 +69,9 @@ namespace TelleLor
 				{
 					using (CryptoStream cs = new CryptoStream (ms, decryptor, CryptoStreamMode.Read))
 					{
-						cs.Read(decrypted, 0, decrypted.Length);
+						int total = 0, read;
+						while (total < decrypted.Length && (read = cs.Read(decrypted, total, decrypted.Length - total)) > 0)
+							total += read;
 					}
 				}
 				return decrypted;

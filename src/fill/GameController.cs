@@ -77,10 +77,10 @@ namespace fill
 
         private void Start()
         {
-            StartGame();
+            StartGame(GameManager.Instance.PlayStageNumber);
         }
 
-        public void StartGame()
+        public void StartGame(int stageNumber)
         {
             PanelColor = ColorUtil.GetRandomColor();
 
@@ -96,7 +96,7 @@ namespace fill
             isAlreadyCompletedStage = false;
             // Captured before this play can change the stored state, so a replayed stage is known
             // as already cleared when the hint reward is decided in StageFinish.
-            isAlreadyCompletedStage = completeStates[gameManager.PlayStageNumber - 1];
+            isAlreadyCompletedStage = completeStates[stageNumber - 1];
 
             state = State.Ready;
             historyPanel = new List<Panel>();
@@ -104,7 +104,7 @@ namespace fill
             stageCreator.Clear();
             stageCreator.SetStageName(StageModeExtension.GetName(gameManager.PlayStageMode))
                         .SetStageLevel(gameManager.PlayStageLevel)
-                        .SetStageNumber(gameManager.PlayStageNumber)
+                        .SetStageNumber(stageNumber)
                         .SetParent(objParent.transform)
                         .SetPrefab(prefbPanel)
                         .Create();
@@ -133,7 +133,7 @@ namespace fill
             AnalyticsWrapper.LogStageEvent(AnalyticsWrapper.StageEventName.play_stage,
                                            gameManager.PlayStageMode,
                                            gameManager.PlayStageLevel,
-                                           gameManager.PlayStageNumber);
+                                           stageNumber);
         }
 
         private void Update()
@@ -430,10 +430,11 @@ namespace fill
             else
             {
                 // Below stage 100 the next stage is built in this scene, reusing this controller,
-                // instead of reloading.
-                GameManager.Instance.PlayStageNumber += 1;
+                // instead of reloading; it is built before its number is raised, so the GUI's
+                // update already reads its CountPanel.
                 stageCreator.Clear();
-                StartGame();
+                StartGame(GameManager.Instance.PlayStageNumber + 1);
+                GameManager.Instance.PlayStageNumber += 1;
             }
         }
         
@@ -501,6 +502,8 @@ namespace fill
                     if (order == p.OrderNum)
                     {
                         p.ShowHint(prevPanel);
+                        uiParticleSystem.ScreenSpaceStartPoint = Camera.main.WorldToScreenPoint(p.transform.position);
+                        uiParticleSystem.Play();
                         order++;
                         prevPanel = p;
                         break;

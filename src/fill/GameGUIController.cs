@@ -198,6 +198,10 @@ namespace fill
 
 	    public void OnClickShowVideoAd()
 	    {
+		    ManagerBase<AudioManager>.Instance.PlaySE(SE.se_select);
+		    objDialogVideoAd.SetActive(false);
+		    GameController.Instance.SetPause(false);
+		    ShowVideoHint();
 	    }
         
         private void ShowVideoHint()

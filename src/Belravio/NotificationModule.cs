@@ -1,0 +1,9 @@
+namespace Belravio
+{
+	/// <summary>
+	/// Module interface of NotificationManager.
+	/// </summary>
+	public interface NotificationModule : ManagerModule
+	{
+	}
+}

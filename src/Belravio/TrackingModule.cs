@@ -1,0 +1,9 @@
+namespace Belravio
+{
+	/// <summary>
+	/// Module interface of TrackingManager.
+	/// </summary>
+	public interface TrackingModule : ManagerModule
+	{
+	}
+}

@@ -1,0 +1,4 @@
+// The fill mode controllers say `using TelleLor.iOS;` and use nothing from it on this platform.
+namespace TelleLor.iOS
+{
+}

@@ -1,0 +1,17 @@
+// Stand-in for the Unity engine: Debug, written to stderr (never to EngineHost.Output).
+using System;
+
+namespace UnityEngine
+{
+	public static class Debug
+	{
+		public static bool isDebugBuild => false;
+
+		public static void Log(object message) => Console.Error.WriteLine(message);
+		public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
+		public static void LogWarning(object message) => Console.Error.WriteLine("Warning: " + message);
+		public static void LogWarningFormat(string format, params object[] args) => LogWarning(string.Format(format, args));
+		public static void LogError(object message) => Console.Error.WriteLine("Error: " + message);
+		public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
+	}
+}

@@ -86,6 +86,8 @@ public static class FillHost
 
     static void Click(string label)
     {
+        // A tap lands on the next frame, after what was just shown has started.
+        EngineHost.Frame();
         Button button = ScreenText.Buttons().Where(b => b.Pressable)
             .FirstOrDefault(b => string.Equals(b.Button.name, label, StringComparison.OrdinalIgnoreCase)
                 || b.Labels.Any(l => string.Equals(l, label, StringComparison.OrdinalIgnoreCase)))?.Button;

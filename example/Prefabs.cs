@@ -1,6 +1,5 @@
 // The host's part: the prefabs the code instantiates (dialogs, stage cells, panels, app rows, particles),
 // built once as assets, with the objects and serialized fields their scripts use.
-using System.Collections.Generic;
 using System.Linq;
 using fill;
 using RecommendApp;

@@ -164,6 +164,11 @@ static class ScreenText
                 output.WriteLine("[image] " + Mark(go));
             }
         }
+        int particles = Live<UIParticle>().Count();
+        if (particles > 0)
+        {
+            output.WriteLine("[effect] " + particles + " particles");
+        }
         PrintBoard(output);
     }
 

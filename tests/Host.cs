@@ -30,8 +30,31 @@ static class Host
         }
         using var process = Process.Start(info);
         var error = process.StandardError.ReadToEndAsync();
-        var output = process.StandardOutput.ReadToEndAsync();
-        process.StandardInput.Write(commands.Replace(";", "\n") + "\nquit\n");
+        var text = new System.Text.StringBuilder();
+        var output = System.Threading.Tasks.Task.Run(() =>
+        {
+            var buffer = new char[4096];
+            for (int n; (n = process.StandardOutput.Read(buffer, 0, buffer.Length)) > 0;)
+            {
+                lock (text) { text.Append(buffer, 0, n); }
+            }
+            return text.ToString();
+        });
+        string last = "";
+        foreach (string command in (commands + ";quit").Split(';'))
+        {
+            // A test-side step: once the child has echoed the command before it, real time passes.
+            if (command.StartsWith("~sleep "))
+            {
+                while (!output.IsCompleted && !Echoed(text, last))
+                {
+                    System.Threading.Thread.Sleep(20);
+                }
+                System.Threading.Thread.Sleep(int.Parse(command.Substring(7)) * 1000);
+                continue;
+            }
+            process.StandardInput.WriteLine(last = command);
+        }
         process.StandardInput.Close();
         if (!process.WaitForExit(120000))
         {
@@ -39,6 +62,11 @@ static class Host
             throw new TimeoutException(output.Result);
         }
         return output.Result;
+    }
+
+    static bool Echoed(System.Text.StringBuilder text, string command)
+    {
+        lock (text) { return text.ToString().Contains("> " + command + "\n"); }
     }
 
     // The output of the last `screen` command.
@@ -75,5 +103,22 @@ static class Host
             count++;
         }
         return count;
+    }
+}
+
+// Work in this process (the engine stand-in and the game's own classes) on a prefs file; one at a time, since the
+// engine and PlayerPrefs are process-wide.
+static class InProcess
+{
+    static readonly object engine = new object();
+
+    public static void Run(string prefs, Action action)
+    {
+        lock (engine)
+        {
+            Environment.SetEnvironmentVariable("FILL_PREFS_PATH", prefs);
+            UnityEngine.EngineHost.Reset();
+            action();
+        }
     }
 }

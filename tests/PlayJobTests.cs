@@ -195,4 +195,20 @@ public class PlayJobTests
         Assert.Contains("Level 1 - 4", screens[4]);
         Assert.Equal(-1, ReviewCount(prefs));
     }
+
+    [Fact]
+    public void NextAfterStage100GoesToMainOnThisOrTheNextModesPage()
+    {
+        string prefs = Host.NewPrefs();
+        InProcess.Run(prefs, () =>
+        {
+            PreferenceManager.SetUnlockedMaxStageBeginner(1, 100);
+            PreferenceManager.SetUnlockedMaxStageBeginner(5, 100);
+        });
+        string output = Host.Run(prefs, "swipe 1;click Level 1;click 100;" + Host.Clear("Beginner", 1, 100) + ";click OK;click Next;screen;"
+            + "click Level 5;click 100;" + Host.Clear("Beginner", 5, 100) + ";click OK;click Next;screen");
+        string[] screens = output.Split("> screen");
+        Assert.Contains("[scene] Main, page 2 / 5", screens[1]);
+        Assert.Contains("[scene] Main, page 3 / 5", screens[2]);
+    }
 }

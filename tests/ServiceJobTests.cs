@@ -95,6 +95,14 @@ public class ServiceJobTests
     [Fact]
     public void PaidStoreUnlocksModeAddsHintsAndRemovesAds()
     {
+        static void Play(string commands)
+        {
+            foreach (string command in commands.Split(';'))
+            {
+                FillHost.Run(command);
+            }
+        }
+
         var output = new StringWriter();
         InProcess.Run(Host.NewPrefs(), () =>
         {
@@ -106,15 +114,18 @@ public class ServiceJobTests
             {
                 FillHost.Boot();
                 StoreIAPModule.AnswerPaidForTest(true);
-                foreach (string command in ("swipe 2;click Unlock now;screen;click OK;screen;swipe -1;" + OpenShop + ";click ×5;screen;click OK;"
-                    + "click RemoveAds;screen;click OK;click Cancel;" + Host.Clear("Beginner", 1, 1) + ";click Next;click Menu;click Top").Split(';'))
-                {
-                    FillHost.Run(command);
-                }
+                Play("swipe 2;click Unlock now;screen;click OK;screen;swipe -1;" + OpenShop + ";click ×5;screen;click OK;"
+                    + "click RemoveAds;screen;click OK;click Cancel");
+                // No video in stock: the free hint gives its dialog.
+                AdMobModule.Fill = false;
+                Play("click Free Hint;click OK;screen;click OK");
+                AdMobModule.Fill = true;
+                Play(Host.Clear("Beginner", 1, 1) + ";click Next;click Menu;click Top");
             }
             finally
             {
                 StoreIAPModule.AnswerPaidForTest(false);
+                AdMobModule.Fill = true;
                 EngineHost.Output = console;
                 CultureInfo.CurrentUICulture = culture;
             }
@@ -131,7 +142,8 @@ public class ServiceJobTests
         Assert.Contains("[store] purchase RemoveAds paid\n[sound] se_select\n[ad] banner Banner hidden", screens[4]);
         Assert.DoesNotContain("Remove Ads", screens[5]);
         Assert.Contains("Ads have been removed.", screens[5]);
-        Assert.Contains("> click Top", screens[5]);
-        Assert.DoesNotContain("[ad]", screens[5]);
+        Assert.Contains("No video available", screens[6]);
+        Assert.Contains("> click Top", screens[6]);
+        Assert.DoesNotContain("[ad]", screens[5] + screens[6]);
     }
 }

@@ -10,7 +10,6 @@ namespace Belravio
 	{
 		public enum FetchStatus
 		{
-			Success,
 			Failure,
 		}
 

@@ -14,9 +14,7 @@ namespace UnityEngine
 	{
 		Began,
 		Moved,
-		Stationary,
-		Ended,
-		Canceled
+		Ended
 	}
 
 	public struct Touch
@@ -140,14 +138,11 @@ namespace UnityEngine
 		public Color color = Color.white;
 	}
 
-	// Keeps the state it was told to play; nothing is animated.
+	// Nothing is animated.
 	public sealed class Animator : Behaviour
 	{
-		internal string state;
-
 		public void Play(string stateName, int layer, float normalizedTime)
 		{
-			state = stateName;
 		}
 	}
 
@@ -199,10 +194,6 @@ namespace UnityEngine
 
 	public sealed class Texture2D : Object
 	{
-		public Texture2D()
-		{
-		}
-
 		public Texture2D(int width, int height)
 		{
 			this.width = width;

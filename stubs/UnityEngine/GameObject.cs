@@ -253,12 +253,6 @@ namespace UnityEngine
 		public Vector2 offsetMax
 		{
 			get => anchoredPosition + size * 0.5f;
-			set
-			{
-				Vector2 min = offsetMin;
-				size = value - min;
-				anchoredPosition = min + size * 0.5f;
-			}
 		}
 	}
 }

@@ -44,9 +44,7 @@ namespace UnityEngine
 		public override bool Equals(object other) => other is Object o ? this == o : other == null && destroyed;
 		public override int GetHashCode() => RuntimeHelpers.GetHashCode(this);
 
-		public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, false);
-		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, false);
-		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Clone(original, parent, worldPositionStays);
+		public static T Instantiate<T>(T original) where T : Object => (T)Clone(original);
 
 		// Takes effect at the end of the frame (after t seconds, if given).
 		public static void Destroy(Object obj, float t = 0)
@@ -69,7 +67,7 @@ namespace UnityEngine
 		// A copy of the whole hierarchy of a GameObject (or of a component's GameObject, returning the copied
 		// component): fresh components (field initializers run) with their serialized fields copied, references
 		// inside the copied hierarchy pointing at the copies.
-		static Object Clone(Object original, Transform parent, bool worldPositionStays)
+		static Object Clone(Object original)
 		{
 			if (original == null)
 			{
@@ -91,10 +89,6 @@ namespace UnityEngine
 					}
 				}
 				root.name = source.name + "(Clone)";
-				if (parent != null)
-				{
-					root.transform.SetParent(parent, worldPositionStays);
-				}
 			}
 			finally
 			{

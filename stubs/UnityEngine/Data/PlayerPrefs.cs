@@ -51,21 +51,13 @@ namespace UnityEngine
 		}
 
 		public static int GetInt(string key, int defaultValue = 0) => Get(key, defaultValue);
-		public static float GetFloat(string key, float defaultValue = 0f) => Get(key, defaultValue);
 		public static string GetString(string key, string defaultValue = "") => Get(key, defaultValue);
 		public static void SetInt(string key, int value) => Set(key, value);
-		public static void SetFloat(string key, float value) => Set(key, value);
 		public static void SetString(string key, string value) => Set(key, value);
 
 		public static void DeleteKey(string key)
 		{
 			Values.Remove(key);
-			Save();
-		}
-
-		public static void DeleteAll()
-		{
-			Values.Clear();
 			Save();
 		}
 

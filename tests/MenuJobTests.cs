@@ -95,8 +95,10 @@ public class MenuJobTests
     [Fact]
     public void TitlePageButtonsSignInAndShowLeaderboardAndAchievements()
     {
-        string output = Host.Run(Host.NewPrefs(), "click Leaderboard;click Achievements");
+        string output = Host.Run(Host.NewPrefs(), "click Leaderboard;click Achievements;swipe 1;click Level 1;click 1;" + Host.Clear("Beginner", 1, 1));
         Assert.Contains("> click Leaderboard\n[social] signed in\n[social] show leaderboard\n> click Achievements\n[social] show achievements", output);
+        // Signed in, a clear reports the score and the achievements (job 6).
+        Assert.Contains("[sound] se_clear\n[social] report score YOUR_LEADERBOARD_ID 1\n[social] report progress", output);
     }
 
     [Fact]
@@ -117,6 +119,10 @@ public class MenuJobTests
     {
         string prefs = Host.NewPrefs();
         Host.Run(prefs, "swipe 1;click Level 1;click 3;" + Host.Clear("Beginner", 1, 3) + ";wait 3");
+        bool installDateSaved = false;
+        InProcess.Run(prefs, () => installDateSaved =
+            PlayerPrefsSerializer.GetData<ApplicationInfoObject>("ApplicationInfoObject.Singleton").ExistInstallDateTime());
+        Assert.True(installDateSaved);
         string output = Host.Run(prefs, "swipe 1;screen;click Level 1;click 4;screen");
         Assert.Contains("1 / 500\n[button] Level 1 · 1 / 100 (pressable)", output);
         Assert.Contains("[button] Hint · 1 (pressable)", Host.LastScreen(output));

@@ -104,7 +104,8 @@ public class ServiceJobTests
         }
 
         var output = new StringWriter();
-        InProcess.Run(Host.NewPrefs(), () =>
+        string prefs = Host.NewPrefs();
+        InProcess.Run(prefs, () =>
         {
             TextWriter console = EngineHost.Output;
             CultureInfo culture = CultureInfo.CurrentUICulture;
@@ -145,5 +146,9 @@ public class ServiceJobTests
         Assert.Contains("No video available", screens[6]);
         Assert.Contains("> click Top", screens[6]);
         Assert.DoesNotContain("[ad]", screens[5] + screens[6]);
+        // What was bought is saved (job 15).
+        ItemInfoObject saved = null;
+        InProcess.Run(prefs, () => saved = PlayerPrefsSerializer.GetEncryptData<ItemInfoObject>("ItemInfoObject.Singleton"));
+        Assert.True(saved.HasRemoveAdsItem && saved.HasAreaUnlockItem(fill.StageMode.Expert) && saved.HintItemCount == 5);
     }
 }

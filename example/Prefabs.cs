@@ -110,8 +110,7 @@ static class Prefabs
         var removeAds = Ui.Button(t, "RemoveAds", null);
         var removeAdsId = master.First(item => item.Category == IAPItemMaster.ItemElement.ItemCategory.RemoveAds).IdUnityIAP;
         var r = removeAds.transform;
-        var title = Ui.Text(r, "Title");
-        Ui.Add<LocalizeText>(title.gameObject, ("localizationKey", "remove_ads"));
+        var title = Ui.Label(r, "Title", "remove_ads");
         Ui.Add<ShopItemTitleSubCell>(removeAds.gameObject, ("priceText", Ui.Text(r, "Price")), ("title", title),
             ("subTitle", Ui.Text(r, "SubTitle")), ("button", removeAds), ("purchaseItemId", removeAdsId));
         var restore = Ui.Button(t, "Restore", null);

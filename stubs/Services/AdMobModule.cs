@@ -51,7 +51,12 @@ namespace Belravio
 
 		private bool Filled(AdType adType, AdCategory category)
 		{
-			return Fill && !disabledTypes.Contains(adType) && !disabledCategories.Contains(category);
+			return Fill && !Disabled(adType, category);
+		}
+
+		private bool Disabled(AdType adType, AdCategory category)
+		{
+			return disabledTypes.Contains(adType) || disabledCategories.Contains(category);
 		}
 
 		private bool Load(AdType adType, AdCategory category, AdListener listener, Action<AdCategory, bool> callback)
@@ -217,7 +222,7 @@ namespace Belravio
 				return;
 			foreach (var category in new List<AdCategory>(behaviour.Banners))
 			{
-				if (disabledTypes.Contains(AdType.BannerView) || disabledCategories.Contains(category))
+				if (Disabled(AdType.BannerView, category))
 					HideBannerAd(category);
 			}
 		}

@@ -346,9 +346,20 @@ namespace UniRx
         private static IDisposable ScheduleOnce(Func<bool> due, IObserver<long> observer)
         {
             bool disposed = false;
+            ScheduleOnce(due, () => disposed, () =>
+            {
+                observer.OnNext(0);
+                observer.OnCompleted();
+            });
+            return Disposable.Create(() => disposed = true);
+        }
+
+        // Runs action in the first Update where due() holds, unless cancelled() holds first.
+        private static void ScheduleOnce(Func<bool> due, Func<bool> cancelled, Action action)
+        {
             MainThreadDispatcher.Schedule(() =>
             {
-                if (disposed)
+                if (cancelled())
                 {
                     return true;
                 }
@@ -356,11 +367,9 @@ namespace UniRx
                 {
                     return false;
                 }
-                observer.OnNext(0);
-                observer.OnCompleted();
+                action();
                 return true;
             });
-            return Disposable.Create(() => disposed = true);
         }
 
         // Runs the coroutine on the dispatcher; emits Unit when it ends, then completes.
@@ -449,23 +458,7 @@ namespace UniRx
             return Create<T>(observer =>
             {
                 bool[] disposed = { false };
-                Action<Action> post = action =>
-                {
-                    Func<bool> due = MainThreadDispatcher.AfterFrames(1);
-                    MainThreadDispatcher.Schedule(() =>
-                    {
-                        if (disposed[0])
-                        {
-                            return true;
-                        }
-                        if (!due())
-                        {
-                            return false;
-                        }
-                        action();
-                        return true;
-                    });
-                };
+                Action<Action> post = action => ScheduleOnce(MainThreadDispatcher.AfterFrames(1), () => disposed[0], action);
                 IDisposable subscription = Subscribe(source, value => post(() => observer.OnNext(value)),
                     e => post(() => observer.OnError(e)), () => post(observer.OnCompleted));
                 return Disposable.Create(() =>

@@ -112,9 +112,9 @@ public static class AdWrapper
         }
 
         //Firebaseのフラグによる判定
-        if (RemoteConfigWrapper.GetBool(RemoteConfigConstant.EnableAdBoot))
+        if (!RemoteConfigWrapper.GetBool(RemoteConfigConstant.EnableAdBoot))
         {
-            // A true EnableAdBoot value leads to this skip path.
+            // A false EnableAdBoot value turns the boot ad off.
             adManager.GetInterstitialAdListener(category).InvokeAdClosed(category);
             return;
         }

@@ -21,7 +21,7 @@ public class StageSelectScrollView : MonoBehaviour
 		if(isBannerAdsShow)
 		{
 			// offsetMin = Bottom
-			scrollRect.offsetMin = new Vector2(scrollRect.offsetMax.x, BannerOffsetYForScrollView);
+			scrollRect.offsetMin = new Vector2(scrollRect.offsetMin.x, BannerOffsetYForScrollView);
 		}
 	}
 

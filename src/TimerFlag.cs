@@ -53,7 +53,7 @@ public static class TimerFlag
     {
         if (FlagList().Count == 0) { return; }
         FlagList().Clear();
-        Save();
+        PlayerPrefs.DeleteKey(SaveKey);
     }
 
     public static bool IsRegistered(string key)
@@ -113,9 +113,9 @@ public static class TimerFlag
 
         public bool IsConsumable(double utcNowtimeSec)
         {
-            // True while consumeTimeSec is more than intervalTimeSec ahead of now; once a flag is
-            // consumed at time t, this is false for every now at or after t minus the interval.
-            return consumeTimeSec - utcNowtimeSec > intervalTimeSec;
+            // True until the flag is first consumed, then again once more than intervalTimeSec has
+            // passed since it was consumed.
+            return value || utcNowtimeSec - consumeTimeSec > intervalTimeSec;
         }
     }
     public class Memento

@@ -146,6 +146,16 @@ public class PlayJobTests
         Assert.Equal(3, Host.Count(output, "[sound] se_clear"));
         Assert.Equal(3, Host.Count(output, "> click Next\n[sound] se_select"));
         Assert.Contains("[sound] se_get_hint", output);
+
+        // A faded-out tune leaves the volume as it was for the next one.
+        InProcess.Run(Host.NewPrefs(), () =>
+        {
+            FillHost.Boot();
+            var audio = Belravio.ManagerBase<Belravio.AudioManager>.Instance;
+            audio.StopBGMWithFade(0.5f);
+            UnityEngine.EngineHost.RunSeconds(1);
+            Assert.Equal(1f, audio.GetVolume());
+        });
     }
 
     [Fact]

@@ -103,4 +103,17 @@ public class RuleTests
         Assert.False(timer.Enable(AdCategory.ReturnTop, 129.9f));
         Assert.True(timer.Enable(AdCategory.ReturnTop, 130));
     }
+
+    [Fact]
+    public void TimerFlagIsConsumableAgainAfterItsInterval()
+    {
+        InProcess.Run(Host.NewPrefs(), () =>
+        {
+            TimerFlag.Register("daily", 60);
+            Assert.True(TimerFlag.IsConsumable("daily", 1000));
+            TimerFlag.Comsume("daily", 1000);
+            Assert.False(TimerFlag.IsConsumable("daily", 1060));
+            Assert.True(TimerFlag.IsConsumable("daily", 1061));
+        });
+    }
 }

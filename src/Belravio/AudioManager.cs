@@ -201,13 +201,12 @@ namespace Belravio
 
 		private IEnumerator fadeInBGM(float fadeTime, Action onCompleted = null)
 		{
-			var startTime = Time.time;
-			// Progress is measured with scaled Time.time but waits use real time. With timeScale 0
-			// the loop never ends.
-			while (Time.time < startTime + fadeTime)
+			var startTime = Time.unscaledTime;
+			// Progress and waits both use real time, so the fade also ends while timeScale is 0.
+			while (Time.unscaledTime < startTime + fadeTime)
 			{
 				// This is a linear ramp. For example, 0.5 s into a 1 s fade gives a volume of 0.5.
-				var volume = (Time.time - startTime)/fadeTime;
+				var volume = (Time.unscaledTime - startTime)/fadeTime;
 				SetVolume(volume);
 				yield return new WaitForSecondsRealtime(1.0f/30);
 			}
@@ -220,21 +219,23 @@ namespace Belravio
 
 		private IEnumerator fadeOutBGM(float fadeTime, Action onCompleted = null)
 		{
-			var startTime  = Time.time;
+			var startTime  = Time.unscaledTime;
 			// The fade starts from the current volume. For example, base 0.8 at the halfway point
 			// gives 0.4.
 			var baseVolume = bgmSource.volume;
-			while (Time.time < startTime + fadeTime)
+			while (Time.unscaledTime < startTime + fadeTime)
 			{
-				var volume = (1.0f-(Time.time - startTime) / fadeTime) * baseVolume;
+				var volume = (1.0f-(Time.unscaledTime - startTime) / fadeTime) * baseVolume;
 				SetVolume(volume);
 				yield return new WaitForSecondsRealtime(1.0f/30);
 			}
 
-			// The volume stays at about zero after the stop, so a later PlayBGM without a fade is
-			// silent until SetVolume is called.
+			// Once stopped, the volume goes back to where the fade started, so a later PlayBGM
+			// without a fade is heard; the clip is cleared as in StopBGM.
 			currentBGMIndex = -1;
 			bgmSource.Stop();
+			bgmSource.clip = null;
+			SetVolume(baseVolume);
 			executeingCoroutine = null;
 			if (onCompleted!=null){onCompleted();}
 		}

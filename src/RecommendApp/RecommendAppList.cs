@@ -45,23 +45,25 @@ namespace RecommendApp
             // retrying as long as this object lives.
             while (true)
             {
-                UnityWebRequest request = UnityWebRequest.Get(jsonUrl);
-                yield return request.Send();
-                if (!request.isHttpError && !request.isNetworkError && request.responseCode == 200)
+                using (UnityWebRequest request = UnityWebRequest.Get(jsonUrl))
                 {
-                    string json = request.downloadHandler.text;
+                    yield return request.Send();
+                    if (!request.isHttpError && !request.isNetworkError && request.responseCode == 200)
+                    {
+                        string json = request.downloadHandler.text;
 
-                    // A parse error or an exception from setRecommendInfo is logged, then retried
-                    // after the wait.
-                    try
-                    {
-                        var recommendInfo = JsonUtility.FromJson<RecommendInfo>(json);
-                        setRecommendInfo(recommendInfo);
-                        break;
-                    }
-                    catch (Exception e)
-                    {
-                        Debug.LogError(e);
+                        // A parse error or an exception from setRecommendInfo is logged, then retried
+                        // after the wait.
+                        try
+                        {
+                            var recommendInfo = JsonUtility.FromJson<RecommendInfo>(json);
+                            setRecommendInfo(recommendInfo);
+                            break;
+                        }
+                        catch (Exception e)
+                        {
+                            Debug.LogError(e);
+                        }
                     }
                 }
 

@@ -67,18 +67,21 @@ namespace RecommendApp
             // of the row.
             while (true)
             {
-                UnityWebRequest request = UnityWebRequest.Get(iconImageUrl);
-                // Passing true keeps the downloaded texture readable from script.
-                var downloadHandler = new DownloadHandlerTexture(true);
-                request.downloadHandler = downloadHandler;
-
-                yield return request.Send();
-                if (!request.isHttpError && !request.isNetworkError && request.responseCode == 200)
+                // Disposing the request also disposes its download handler.
+                using (UnityWebRequest request = UnityWebRequest.Get(iconImageUrl))
                 {
-                    var texture2D = downloadHandler.texture;
-                    // The pivot is bottom-left and the scale is 1 pixel per unit.
-                    iconImage.sprite = Sprite.Create(texture2D, new Rect(0, 0, texture2D.width, texture2D.height), Vector2.zero, 1f);
-                    break;
+                    // Passing true keeps the downloaded texture readable from script.
+                    var downloadHandler = new DownloadHandlerTexture(true);
+                    request.downloadHandler = downloadHandler;
+
+                    yield return request.Send();
+                    if (!request.isHttpError && !request.isNetworkError && request.responseCode == 200)
+                    {
+                        var texture2D = downloadHandler.texture;
+                        // The pivot is bottom-left and the scale is 1 pixel per unit.
+                        iconImage.sprite = Sprite.Create(texture2D, new Rect(0, 0, texture2D.width, texture2D.height), Vector2.zero, 1f);
+                        break;
+                    }
                 }
 
                 yield return new WaitForSeconds(1f);

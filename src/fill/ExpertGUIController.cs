@@ -91,15 +91,23 @@ namespace fill
 
             // アプリ内課金ボタン
             var iapManager = IAPManager.Instance;
-            // Ads are allowed to resume again after a purchase, whether it succeeds or fails.
-            iapManager.OnIAPPurchaseSuccess += (string s) => 
-            {
-                AdWrapper.EnableResume(true);
-            };
-            iapManager.OnIAPPurchaseFail += (string s, PurchaseFailureReason r) =>
-            {
-                AdWrapper.EnableResume(true);
-            };
+            // Ads are allowed to resume again after a purchase, whether it succeeds or fails. The
+            // handlers leave the manager when this object is destroyed.
+            Observable.FromEvent<string>(
+                h => iapManager.OnIAPPurchaseSuccess += h,
+                h => iapManager.OnIAPPurchaseSuccess -= h)
+                .Subscribe(s =>
+                {
+                    AdWrapper.EnableResume(true);
+                }).AddTo(this);
+            Observable.FromEvent<System.Action<string, PurchaseFailureReason>, PurchaseFailureReason>(
+                h => (s, r) => h(r),
+                h => iapManager.OnIAPPurchaseFail += h,
+                h => iapManager.OnIAPPurchaseFail -= h)
+                .Subscribe(r =>
+                {
+                    AdWrapper.EnableResume(true);
+                }).AddTo(this);
             lockPanelController.OnClickPusrchaseAsObservable().Subscribe(_ =>
             {
                 audioManager.PlaySE(Belravio.Audio.SE.se_select);
@@ -109,7 +117,8 @@ namespace fill
                 AdWrapper.EnableResume(false);
             });
 
-            // This sets the type to show both buttons, replacing the purchase-only type set above.
+            // InsentiveAndPurchaseButton leaves the buttons as they are, so the purchase-only type
+            // set above still holds.
             lockPanelController.SetType(LockPanelController.LockPanelType.InsentiveAndPurchaseButton)
                 .SetTitleText(textManager.GetFormat(TextData.mode_locked_title))
                 .SetMessageText(GetReviewText())

@@ -98,8 +98,6 @@ namespace fill
 			buttonHintAnimator.enabled = false;
 			
 			isBlinkHint = PreferenceManager.EnableHintBlink;
-			// The earlier loop is not stopped here, so if the loop was still running a second one
-			// may start alongside it.
 			StartBlinkHintLoop();
 
 			int panelCount = GameController.Instance.CountPanel;
@@ -284,6 +282,11 @@ namespace fill
         {
             buttonHintAnimator.enabled = false;
 
+            // A loop still running from the previous stage is stopped first.
+            if (blinkHint != null)
+            {
+                StopCoroutine(blinkHint);
+            }
             blinkHint = BlinkHint();
             StartCoroutine(blinkHint);
         }

@@ -63,15 +63,23 @@ namespace fill
 
             // アプリ内課金ボタン
             var iapManager = IAPManager.Instance;
-            // Ads are allowed to resume again after a purchase, whether it succeeds or fails.
-            iapManager.OnIAPPurchaseSuccess += (string s) => 
-            {
-                AdWrapper.EnableResume(true);
-            };
-            iapManager.OnIAPPurchaseFail += (string s, PurchaseFailureReason r) =>
-            {
-                AdWrapper.EnableResume(true);
-            };
+            // Ads are allowed to resume again after a purchase, whether it succeeds or fails. The
+            // handlers leave the manager when this object is destroyed.
+            Observable.FromEvent<string>(
+                h => iapManager.OnIAPPurchaseSuccess += h,
+                h => iapManager.OnIAPPurchaseSuccess -= h)
+                .Subscribe(s =>
+                {
+                    AdWrapper.EnableResume(true);
+                }).AddTo(this);
+            Observable.FromEvent<System.Action<string, PurchaseFailureReason>, PurchaseFailureReason>(
+                h => (s, r) => h(r),
+                h => iapManager.OnIAPPurchaseFail += h,
+                h => iapManager.OnIAPPurchaseFail -= h)
+                .Subscribe(r =>
+                {
+                    AdWrapper.EnableResume(true);
+                }).AddTo(this);
             lockPanelController.OnClickPusrchaseAsObservable().Subscribe(_ =>
             {
                 audioManager.PlaySE(Belravio.Audio.SE.se_select);

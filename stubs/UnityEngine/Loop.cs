@@ -12,6 +12,7 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float time => (float)Engine.Now;
+		public static float unscaledTime => (float)Engine.Now;
 		public static float deltaTime => 1f / Engine.FrameRate;
 		public static float realtimeSinceStartup => (float)Engine.Now;
 	}

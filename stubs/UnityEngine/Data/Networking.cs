@@ -7,7 +7,7 @@ using System.Text;
 
 namespace UnityEngine.Networking
 {
-	public class UnityWebRequest
+	public class UnityWebRequest : IDisposable
 	{
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(5) };
 
@@ -39,6 +39,12 @@ namespace UnityEngine.Networking
 				isNetworkError = true;
 			}
 			return new UnityWebRequestAsyncOperation();
+		}
+
+		// Nothing native is held here: the request lets go of its download handler, as Unity's does.
+		public void Dispose()
+		{
+			downloadHandler = null;
 		}
 	}
 

@@ -34,7 +34,7 @@ static class Prefabs
 
     static GameObject Asset(GameObject go) => EngineHost.Prefab(go);
 
-    // CONTRACT: tag "Panel", a 1x1 box collider, a SpriteRenderer (white = empty), a child "Hint" active when hinted.
+    // What the game expects of a panel: tag "Panel", a 1x1 box collider, a SpriteRenderer (white = empty), a child "Hint" active when hinted.
     static GameObject MakePanel()
     {
         var go = Ui.Obj("Panel", null, false);

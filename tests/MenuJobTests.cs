@@ -1,4 +1,4 @@
-// Jobs 1-5, 13-15 of JOBS.md: the start, the Main menu, levels, mode locks, Stage Select, social, language, saved data.
+// The start, the Main menu, levels, mode locks, Stage Select, social, language, saved data.
 using fill;
 using Xunit;
 
@@ -97,7 +97,7 @@ public class MenuJobTests
     {
         string output = Host.Run(Host.NewPrefs(), "click Leaderboard;click Achievements;swipe 1;click Level 1;click 1;" + Host.Clear("Beginner", 1, 1));
         Assert.Contains("> click Leaderboard\n[social] signed in\n[social] show leaderboard\n> click Achievements\n[social] show achievements", output);
-        // Signed in, a clear reports the score and the achievements (job 6).
+        // Signed in, a clear reports the score and the achievements.
         Assert.Contains("[sound] se_clear\n[social] report score YOUR_LEADERBOARD_ID 1\n[social] report progress", output);
     }
 

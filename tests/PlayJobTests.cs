@@ -1,4 +1,4 @@
-// Jobs 6-9 and 16 of JOBS.md (play, after a clear, hints, the in-game menu, sound) and the rules they rest on.
+// Play, after a clear, hints, the in-game menu and sound, and the rules they rest on.
 using System;
 using System.Linq;
 using fill;

@@ -1,4 +1,4 @@
-// The rules the jobs rest on, in this process: progress and its sums, the stage data, encrypted prefs, ad intervals.
+// The game's rules, in this process: progress and its sums, the stage data, encrypted prefs, ad intervals.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Jobs 10-12 (shop, recommended apps, ads) through the example program, and paid purchases in this process.
+// The shop, recommended apps and ads through the example program, and paid purchases in this process.
 using System;
 using System.Globalization;
 using System.IO;
@@ -146,7 +146,7 @@ public class ServiceJobTests
         Assert.Contains("No video available", screens[6]);
         Assert.Contains("> click Top", screens[6]);
         Assert.DoesNotContain("[ad]", screens[5] + screens[6]);
-        // What was bought is saved (job 15).
+        // What was bought is saved.
         ItemInfoObject saved = null;
         InProcess.Run(prefs, () => saved = PlayerPrefsSerializer.GetEncryptData<ItemInfoObject>("ItemInfoObject.Singleton"));
         Assert.True(saved.HasRemoveAdsItem && saved.HasAreaUnlockItem(fill.StageMode.Expert) && saved.HintItemCount == 5);

@@ -16,9 +16,8 @@ public static class AdManagerReactiveExtensions {
 	/// Packs the two-argument failure event into one Tuple so that it can travel as a single
 	/// observable value.
 	/// </summary>
-	static Func<Action<Tuple<AdCategory,string>>, Action<AdCategory, string>> afc = h => (x, y) => h(Tuple.Create(x, y));
 	public static IObservable<Tuple<AdCategory, string>> OnAdFailedToLoadAsObservable(this Belravio.AdListener adListener) {
-		return Observable.FromEvent<Action<AdCategory, string>, Tuple<AdCategory, string>>(afc, h => adListener.OnAdFailedToLoad += h, h => adListener.OnAdFailedToLoad -= h);
+		return Observable.FromEvent<Action<AdCategory, string>, Tuple<AdCategory, string>>(h => (x, y) => h(Tuple.Create(x, y)), h => adListener.OnAdFailedToLoad += h, h => adListener.OnAdFailedToLoad -= h);
 	}
 
 	public static IObservable<AdCategory> OnAdOpeningAsObservable(this Belravio.AdListener adListener) {

@@ -14,11 +14,6 @@ public class RecommendAppGUIController : MonoBehaviour {
 	[SerializeField]
 	private Text titileText;
 
-	static Action<UniRx.Unit> ads;
-
-	public RecommendAppGUIController () {
-	}
-
 	void Start () {
 		titileText.text = TextManager.Instance.GetText (TextData.recommend_app_title);
 		// Closing plays the select sound first, then replaces this screen by loading the Main

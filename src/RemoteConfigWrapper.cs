@@ -10,16 +10,10 @@ public static class RemoteConfigWrapper {
     /// subscribers.
     /// </summary>
     private static readonly ISubject<FirebaseRemoteConfig.FetchStatus> fetchStatusSubject = new Subject<FirebaseRemoteConfig.FetchStatus>();
-    private static Action <FirebaseRemoteConfig.FetchStatus> afr;
     public static void Initialize() {
 
         Dictionary<string, object> defaults = RemoteConfigConstant.DefaultSettings;
-        // The delegate is created once so that repeated Initialize calls pass the same callback
-        // instance.
-        if (afr == null) {
-            afr = FetchCompleted;
-        }
-        FirebaseRemoteConfig.Initialize (defaults, afr);
+        FirebaseRemoteConfig.Initialize (defaults, FetchCompleted);
     }
 
     private static void FetchCompleted(FirebaseRemoteConfig.FetchStatus fetchStatus) {

@@ -14,15 +14,12 @@ public static class SceneHelper {
   private static Stack<Action> pendingActionStack = new Stack<Action>();
   private static readonly CompositeDisposable compositeDisposable = new CompositeDisposable();
 
-  private static UnityAction<Scene, LoadSceneMode> sceneLoadedHandler;
-
   /// <summary>
   /// Subscribes once per app run, when the type is first used, so later scene loads all go through
   /// the handler.
   /// </summary>
   static SceneHelper() {
-    sceneLoadedHandler = sceneLoadedHandler ?? (SceneManagerOnSceneLoaded);
-    SceneManager.sceneLoaded += sceneLoadedHandler;
+    SceneManager.sceneLoaded += SceneManagerOnSceneLoaded;
   }
 
   private static void SceneManagerOnSceneLoaded(Scene scene, LoadSceneMode loadSceneMode) {

@@ -50,7 +50,7 @@ public static class AdWrapper
     public static void Initialize(bool hasRemoveAds)
     {
         //Instance
-        ModuleManagerBase<AdManager, AdModule>.Initialize<AdMobModule>();
+        AdManager.Initialize<AdMobModule>();
         adManager = AdManager.Instance;
 
 

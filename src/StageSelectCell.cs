@@ -168,6 +168,6 @@ public class StageSelectCell : MonoBehaviour
         {
             OnCellClick(this);
         }
-        ManagerBase<AudioManager>.Instance.PlaySE(SE.se_select);
+        AudioManager.Instance.PlaySE(SE.se_select);
     }
 }

@@ -58,7 +58,7 @@ namespace fill
             Lock();
 
             var textManager = TextManager.Instance;
-            var audioManager = ManagerBase<AudioManager>.Instance;
+            var audioManager = AudioManager.Instance;
 
             string currentPrice = "";
             var itemElement = CurrentItemElement(mode);

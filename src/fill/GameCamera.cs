@@ -18,7 +18,7 @@ namespace fill
         {
             var cameraComponent = GetComponent<Camera>();
 
-            var scaleWidth = TelleLor.Singleton<GameManager>.Instance.DisplayResolutionScale;
+            var scaleWidth = GameManager.Instance.DisplayResolutionScale;
 
             // Width ratio of the screen to the reference resolution; for example 1080 / 540 gives
             // 2.

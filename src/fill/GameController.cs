@@ -128,7 +128,7 @@ namespace fill
             // Any BGM value except the title track is picked, so adding a BGM enum value puts it
             // into the stage rotation.
             var randomBgm = Enum.GetValues(typeof(BGM)).Cast<BGM>().Where(v => v != BGM.bgm_top).ToList().Random();
-            ManagerBase<AudioManager>.Instance.PlayBGM(randomBgm);
+            AudioManager.Instance.PlayBGM(randomBgm);
             
             AnalyticsWrapper.LogStageEvent(AnalyticsWrapper.StageEventName.play_stage,
                                            gameManager.PlayStageMode,
@@ -215,8 +215,8 @@ namespace fill
                 OnStageComplete();
             }
 
-            ManagerBase<AudioManager>.Instance.StopBGM();
-            ManagerBase<AudioManager>.Instance.PlaySE(SE.se_clear);
+            AudioManager.Instance.StopBGM();
+            AudioManager.Instance.PlaySE(SE.se_clear);
 
             var panels = GameObject.FindGameObjectsWithTag("Panel");
             foreach (GameObject onePanel in panels)
@@ -393,7 +393,7 @@ namespace fill
 
         private void OnNextClick()
         {
-            ManagerBase<AudioManager>.Instance.PlaySE(SE.se_select);
+            AudioManager.Instance.PlaySE(SE.se_select);
 
             AdWrapper.ShowBanner();
             VisitNext();
@@ -465,7 +465,7 @@ namespace fill
 
         public void ShowHint()
         {
-            ManagerBase<AudioManager>.Instance.PlaySE(SE.se_button_hint);
+            AudioManager.Instance.PlaySE(SE.se_button_hint);
 
             state = State.Hint;
             // This counter is only incremented and is never reset in StartGame.

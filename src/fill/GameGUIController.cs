@@ -117,7 +117,7 @@ namespace fill
 			// reveals a fixed five more panels.
 			if (countHint <= 0)
 			{
-				ManagerBase<AudioManager>.Instance.PlaySE(SE.se_button_no_hint);
+				AudioManager.Instance.PlaySE(SE.se_button_no_hint);
 				return;
 			}
 			
@@ -135,11 +135,11 @@ namespace fill
 
 			if (countHint <= 0)
 			{
-				ManagerBase<AudioManager>.Instance.PlaySE(SE.se_button_no_hint);
+				AudioManager.Instance.PlaySE(SE.se_button_no_hint);
 				return;
 			}
 			
-			ManagerBase<AudioManager>.Instance.PlaySE(SE.se_select);
+			AudioManager.Instance.PlaySE(SE.se_select);
 			GameController.Instance.SetPause(true);
 
 		    ItemInfoObject itemInfo = ItemInfoObject.Instance;
@@ -167,21 +167,21 @@ namespace fill
 				return;
 			}
 
-			ManagerBase<AudioManager>.Instance.PlaySE(SE.se_select);
+			AudioManager.Instance.PlaySE(SE.se_select);
 			GameController.Instance.SetPause(true);
             objDialogMenu.SetActive(true);
 		}
 
 		public void OnClickMenuResume()
 		{
-			ManagerBase<AudioManager>.Instance.PlaySE(SE.se_select);
+			AudioManager.Instance.PlaySE(SE.se_select);
             objDialogMenu.SetActive(false);
 			GameController.Instance.SetPause(false);
 		}
 
 		public void OnClickMenuSelectStage()
 		{
-			ManagerBase<AudioManager>.Instance.PlaySE(SE.se_select);
+			AudioManager.Instance.PlaySE(SE.se_select);
             GameController.Instance.SetPause(true);
 			GameManager.Instance.MainPageIndex = StageModeExtension.GetPageIndex(GameManager.Instance.PlayStageMode);
             SceneHelper.LoadMainScene();
@@ -189,14 +189,14 @@ namespace fill
 
 		public void OnClickMenuTop()
 		{
-			ManagerBase<AudioManager>.Instance.PlaySE(SE.se_select);
+			AudioManager.Instance.PlaySE(SE.se_select);
             GameController.Instance.SetPause(true);
 			SceneHelper.LoadMainScene();
 		}
 
 	    public void OnClickShowVideoAd()
 	    {
-		    ManagerBase<AudioManager>.Instance.PlaySE(SE.se_select);
+		    AudioManager.Instance.PlaySE(SE.se_select);
 		    objDialogVideoAd.SetActive(false);
 		    GameController.Instance.SetPause(false);
 		    ShowVideoHint();
@@ -271,7 +271,7 @@ namespace fill
 
 	    public void OnClickCancelVideoAd()
 	    {
-		    ManagerBase<AudioManager>.Instance.PlaySE(SE.se_select);
+		    AudioManager.Instance.PlaySE(SE.se_select);
 
 		    objDialogVideoAd.SetActive(false);
 

@@ -34,7 +34,7 @@ namespace fill
                 button.onClick.RemoveAllListeners();
                 button.onClick.AddListener(() =>
                 {
-                    ManagerBase<AudioManager>.Instance.PlaySE(SE.se_select);
+                    AudioManager.Instance.PlaySE(SE.se_select);
                     GameManager.Instance.PlayStageMode = stageMode;
                     GameManager.Instance.PlayStageLevel = level;
                     SceneManager.LoadScene("StageSelect");

@@ -77,7 +77,7 @@ namespace fill
                 }).AddTo(this);
             lockPanelController.OnClickPusrchaseAsObservable().Subscribe(_ =>
             {
-                ManagerBase<AudioManager>.Instance.PlaySE(Belravio.Audio.SE.se_select);
+                AudioManager.Instance.PlaySE(Belravio.Audio.SE.se_select);
                 iapManager.Purchase(itemElement.IdUnityIAP);
                 // Ad resume is disabled while the store purchase runs.
                 AdWrapper.EnableResume(false);

@@ -68,7 +68,7 @@ namespace fill
 
             SetFilled(true);
             history.Add(this);
-            ManagerBase<AudioManager>.Instance.PlaySE(SE.se_color_fill);
+            AudioManager.Instance.PlaySE(SE.se_color_fill);
         }
 
         public void ShowHint(Panel prevPanel)

@@ -53,7 +53,7 @@ namespace fill
 
             Lock();
             var textManager = TextManager.Instance;
-            var audioManager = ManagerBase<AudioManager>.Instance;
+            var audioManager = AudioManager.Instance;
             var gameManager = GameManager.Instance;
 
             // If no unlock item matches Professional, itemElement is null and the next line

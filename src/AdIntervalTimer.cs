@@ -19,8 +19,7 @@ public class AdIntervalTimer {
 			var delta = currentTimeSec - this.LastUpdateTimeSec;
 			// For example, with interval 30 and a reset at 100, this is false at 129 and true at
 			// 130.
-			var enable = delta >= this.IntervalSec;
-			return enable;
+			return delta >= this.IntervalSec;
 		}
 	}
 
@@ -55,8 +54,7 @@ public class AdIntervalTimer {
 		}
 		// 表示スキップ判定
 		var elem = this.intervalElements [adCategory];
-		var enable = elem.Enable ((long)currentTimeSec);
-		return enable;
+		return elem.Enable ((long)currentTimeSec);
 	}
 
 	private bool HasElement(AdCategory category) {

@@ -10,7 +10,6 @@ public static class ColorExtensions
         int blue = (int)(color.b * 255);
         int green = (int)(color.g * 255);
 
-        string hex = string.Format ("#{0:X2}{1:X2}{2:X2}ff", red, green, blue); 
-        return hex;
+        return string.Format ("#{0:X2}{1:X2}{2:X2}ff", red, green, blue);
     }
 }

@@ -22,8 +22,7 @@ public static class DateTimeExtension
     public static DateTime FromUnixTimeSec (this DateTime dateTime, double unixTimeSec)
     {
         // Fractional seconds are dropped, and the result is UTC.
-        DateTime dateTtime = UnixEpoch.AddSeconds ((long)unixTimeSec);
-        return dateTtime;
+        return UnixEpoch.AddSeconds ((long)unixTimeSec);
     }
 
 

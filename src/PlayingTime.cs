@@ -30,8 +30,7 @@ public class PlayingTime
         get
         {
             // During a suspension the value keeps growing until Resume adds the pause length.
-            var elapsedTimeSec = (long)(Time.realtimeSinceStartup - startStageTimeSec - suspendTimeSecTotal);
-            return elapsedTimeSec;
+            return (long)(Time.realtimeSinceStartup - startStageTimeSec - suspendTimeSecTotal);
         }
     }
 

@@ -13,7 +13,7 @@ namespace Belravio
 		{
 			Instance = new T();
 			Instance.init();
-			Instance.Module = (MT1)ManagerModuleCache.GetModule<MT2>();
+			Instance.Module = ManagerModuleCache.GetModule<MT2>();
 			return Instance;
 		}
 	}
@@ -29,14 +29,14 @@ namespace Belravio
 			Instance.init();
 
 			var module = ManagerModuleCache.GetModule<MT2>();
-			Instance.Modules.Add((MT1)module);
+			Instance.Modules.Add(module);
 			return Instance;
 		}
 
 		public static void AddModule<MT2>() where MT2 : MT1, new()
 		{
 			var module = ManagerModuleCache.GetModule<MT2>();
-			Instance.Modules.Add((MT1)module);
+			Instance.Modules.Add(module);
 		}
 	}
 

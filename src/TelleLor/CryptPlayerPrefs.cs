@@ -201,8 +201,7 @@ namespace TelleLor
 		{
 			var src_key = System.Text.Encoding.UTF8.GetBytes (key);
 			var encrypted_key = AesCryptography.Encrypt (src_key, CryptKey, CryptIV);
-			var encoded_key = System.Convert.ToBase64String (encrypted_key);
-			return encoded_key;
+			return System.Convert.ToBase64String (encrypted_key);
 		}
 	}
 }

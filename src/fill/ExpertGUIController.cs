@@ -126,7 +126,6 @@ namespace fill
                 .SetPurchaseButtonLabelAndColor(textManager.GetText(TextData.mode_lock_panel_charenge_now), currentPrice, mode.GetModeColor());
 
             // 課金解放時のアクション
-            var localizeManager = TextManager.Instance;
             // The panel closes when an unlock item for this mode arrives. AddTo removes the event
             // handler when this object is destroyed.
             Observable.FromEvent<StageMode>(
@@ -135,7 +134,7 @@ namespace fill
                 .Where(item => item == mode)
                 .Subscribe(item =>
                 {
-                    DialogManager.Instance.ShowInfoDialog(localizeManager.GetFormat(TextData.purchase_unlock_item_success, item), string.Empty, false);
+                    DialogManager.Instance.ShowInfoDialog(textManager.GetFormat(TextData.purchase_unlock_item_success, item), string.Empty, false);
                     UnLock();
                 }).AddTo(this);
         }

@@ -37,7 +37,7 @@ namespace fill
 
             // Half of MaxPanel.y divided by that share; for example 10 / 0.8 * 0.5 gives 6.25.
             cameraComponent.orthographicSize = GameConst.MaxPanel.y / panelHeightSizeRate * 0.5f;
-            var panelXPos = (float)matrixPanel.x * 0.5f;
+            var panelXPos = matrixPanel.x * 0.5f;
             var panelYPos = cameraComponent.orthographicSize - topPosition.y * GameConst.MaxPanel.y / panelHeightSizeRate;
 
             // Grids shorter than MaxPanel.y are centered vertically within the space sized for the

@@ -378,11 +378,10 @@ namespace fill
                           .AddTo(this);
             }
 
-            GameManager gm = GameManager.Instance;
             AnalyticsWrapper.LogStageEvent(AnalyticsWrapper.StageEventName.clear_stage,
-                                           gm.PlayStageMode,
-                                           gm.PlayStageLevel,
-                                           gm.PlayStageNumber,
+                                           gameManager.PlayStageMode,
+                                           gameManager.PlayStageLevel,
+                                           gameManager.PlayStageNumber,
                                            playingTime.PastTimeSec);
         }
         

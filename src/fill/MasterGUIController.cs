@@ -50,7 +50,6 @@ namespace fill
 
             Lock();
             var textManager = TextManager.Instance;
-            var gameManager = GameManager.Instance;
 
             // If no unlock item matches Master, itemElement is null and the next line throws.
             var itemElement = CurrentItemElement(mode);
@@ -93,7 +92,6 @@ namespace fill
 
 
             // 課金解放時のアクション
-            var localizeManager = TextManager.Instance;
             // The panel closes when a Master unlock item arrives; the subscription ends when this
             // object is destroyed.
             Observable.FromEvent<StageMode>(
@@ -102,7 +100,7 @@ namespace fill
                 .Where(item => item == mode)
                 .Subscribe(item =>
                                 {
-                                    DialogManager.Instance.ShowInfoDialog(localizeManager.GetFormat(TextData.purchase_unlock_item_success, item), string.Empty, false);
+                                    DialogManager.Instance.ShowInfoDialog(textManager.GetFormat(TextData.purchase_unlock_item_success, item), string.Empty, false);
                                     UnLock();
                                 }).AddTo(this);
         }

@@ -54,7 +54,6 @@ namespace fill
             Lock();
             var textManager = TextManager.Instance;
             var audioManager = AudioManager.Instance;
-            var gameManager = GameManager.Instance;
 
             // If no unlock item matches Professional, itemElement is null and the next line
             // throws.
@@ -97,7 +96,6 @@ namespace fill
                 .SetPurchaseButtonLabelAndColor(textManager.GetText(TextData.mode_lock_panel_charenge_now), currentPrice, mode.GetModeColor());
             
             // 課金解放時のアクション
-            var localizeManager = TextManager.Instance;
             // The panel closes when a Professional unlock item arrives; the subscription ends when
             // this object is destroyed.
             Observable.FromEvent<StageMode>(
@@ -106,7 +104,7 @@ namespace fill
                 .Where(item => item == mode)
                 .Subscribe(item =>
                            {
-                               DialogManager.Instance.ShowInfoDialog(localizeManager.GetFormat(TextData.purchase_unlock_item_success, item), string.Empty, false);
+                               DialogManager.Instance.ShowInfoDialog(textManager.GetFormat(TextData.purchase_unlock_item_success, item), string.Empty, false);
                                UnLock();
                            }).AddTo(this);
         }

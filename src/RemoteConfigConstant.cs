@@ -34,7 +34,7 @@ public static class RemoteConfigConstant
         {AdIntervalSecResume, 60}, //起動時から60sec後からの表示ルール
         {AdIntervalSecReturnTop, 60}, //起動時から60sec後からの表示ルール
         {AdIntervalSecNextGame, 120}, //起動時から120sec後からの表示ルール
-          {InitAdFreeTimeNext, 3}, //広告なし対象のステージクリア数
+          {InitAdFreeTimeNext, fill.GameConst.StageCountOfInitialNoAds}, //広告なし対象のステージクリア数
         {EnableFeatureIOSHaptic, true} //iOSのHaptic制御がオンかどうか
     };
 

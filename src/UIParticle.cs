@@ -50,7 +50,7 @@ public class UIParticle : MonoBehaviour
 	public void Velocity (float angleDegree, float speed)
 	{
 		// Degrees to radians (π/180).
-		float angle = 0.017453292f * angleDegree;
+		float angle = Mathf.Deg2Rad * angleDegree;
 		//Float_Radian = π ÷ 180 × Float_Degree
 
 		float velocityX = speed * Mathf.Cos (angle);

@@ -43,7 +43,7 @@ namespace Belravio
 						// The overlay is shown only after 5 s of play time, when a category is
 						// configured, and when more than 1 s has passed since the last interval
 						// reset. This keeps rapid pause and resume pairs from stacking overlays.
-						var isShowLoading = Time.time>5.0f && !string.IsNullOrEmpty(AppConfig.Instance.AdManager.InterstitialAdOnResume.Category) && DateTime.UtcNow.Ticks - intervalStartTime>  10000000;
+						var isShowLoading = Time.time>5.0f && !string.IsNullOrEmpty(AppConfig.Instance.AdManager.InterstitialAdOnResume.Category) && DateTime.UtcNow.Ticks - intervalStartTime>  TimeSpan.TicksPerSecond;
 						// The interval is reset on every qualifying pause, even when no overlay is
 						// shown, so the resume check measures the time spent away.
 						UpdateIntervalStartTime();
@@ -59,7 +59,7 @@ namespace Belravio
 					{
 						// MinIntervalTimeSec is turned into ticks. For example, 30 s becomes
 						// 300000000 ticks. A shorter absence only hides the overlay.
-						if (DateTime.UtcNow.Ticks - intervalStartTime > (long)(AppConfig.Instance.AdManager.InterstitialAdOnResume.MinIntervalTimeSec*10000000))
+						if (DateTime.UtcNow.Ticks - intervalStartTime > (long)(AppConfig.Instance.AdManager.InterstitialAdOnResume.MinIntervalTimeSec*TimeSpan.TicksPerSecond))
 						{
 							try
 							{

@@ -143,7 +143,7 @@ namespace fill
         {
             var textManager = TextManager.Instance;
             // レビュー申請2回目に入ったらレビューではなくサイトへ
-            bool isFirstStep = PreferenceManager.ReviewControlCount == -1;
+            bool isFirstStep = PreferenceManager.ReviewControlCount == ReviewDialogController.NeverShowReviewCount;
 
             // The remote key is built from the bundle version with its dots removed, so each
             // version has its own flag.
@@ -151,14 +151,13 @@ namespace fill
             if (RuntimeHelper.IsIOS && !isFirstStep && isRelease)
             {
                 // 審査完了まんま記載のテキスト表示
-                return textManager.GetFormat(TextData.ios_expert_locked_message, 250);
+                return textManager.GetFormat(TextData.ios_expert_locked_message, GameConst.ModeReleaseCompleteCount);
             }
 
-            // The 250 matches the count used in the Master and Professional lock messages.
             return textManager.GetFormat(TextData.mode_locked_messsage,
                                          StageMode.Expert.GetName(),
                                             StageMode.Expert.GetNecessaryUnlockMode().GetName(),
-                                            250);
+                                            GameConst.ModeReleaseCompleteCount);
         }
 
         void Lock()

@@ -402,9 +402,9 @@ namespace fill
         {
             // Stage 100 is the last of a level. After level 5 the main page moves to the next
             // mode; Master has no case, so the index keeps its current value.
-            if (GameManager.Instance.PlayStageNumber >= 100)
+            if (GameManager.Instance.PlayStageNumber >= GameConst.MaxStage)
             {
-                if (GameManager.Instance.PlayStageLevel >= 5)
+                if (GameManager.Instance.PlayStageLevel >= GameConst.LevelCount)
                 {
                     switch (GameManager.Instance.PlayStageMode)
                     {

@@ -44,9 +44,9 @@ namespace fill
                 int complete = stageMode.GetCompleteCount(level);
                 // Each level holds 100 stages; the complete image is shown only when all of them
                 // are cleared.
-                objText.GetComponent<Text>().text = string.Format("{0} / {1}", complete, 100);
+                objText.GetComponent<Text>().text = string.Format("{0} / {1}", complete, GameConst.MaxStage);
 
-                if (complete >= 100)
+                if (complete >= GameConst.MaxStage)
                 {
                     objImageCompletes[i].SetActive(true);
                 }

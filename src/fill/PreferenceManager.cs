@@ -95,7 +95,7 @@ namespace fill {
     /// With no saved value, the first 3 stages of a level are unlocked.
     /// </summary>
     public static int GetUnlockedMaxStageBeginner(int level) => CryptPlayerPrefs.GetInt(
-      GetLevelSuffixKey(KeyUnlockedMaxStageBeginner, level), 3);
+      GetLevelSuffixKey(KeyUnlockedMaxStageBeginner, level), GameConst.InitialUnlockedMaxStage);
 
     public static void SetUnlockedMaxStageBeginner(int level, int value) {
       CryptPlayerPrefs.SetInt(GetLevelSuffixKey(KeyUnlockedMaxStageBeginner, level), value);
@@ -107,7 +107,7 @@ namespace fill {
     /// </summary>
     public static bool[] GetStageCompleteStateBeginner(int level) {
       return CryptPlayerPrefs
-        .GetBoolArray(GetLevelSuffixKey(KeyStageCompleteStateBeginner, level), 100, false);
+        .GetBoolArray(GetLevelSuffixKey(KeyStageCompleteStateBeginner, level), GameConst.MaxStage, false);
     }
 
     public static void SetStageCompleteStateBeginner(int level, bool[] value) {
@@ -125,7 +125,7 @@ namespace fill {
       CryptPlayerPrefs.SetInt(GetLevelSuffixKey(KeyStageCompleteCountBeginner, level), value);
 
       var sum = 0;
-      for (var i = 0; i < 5; i++) {
+      for (var i = 0; i < GameConst.LevelCount; i++) {
         var lv = i + 1;
         sum += GetStageCompleteCountBeginner(lv);
       }
@@ -142,7 +142,7 @@ namespace fill {
     }
 
     public static int GetUnlockedMaxStageExpert(int level) => CryptPlayerPrefs.GetInt(
-      GetLevelSuffixKey(KeyUnlockedMaxStageExpert, level), 3);
+      GetLevelSuffixKey(KeyUnlockedMaxStageExpert, level), GameConst.InitialUnlockedMaxStage);
 
     public static void SetUnlockedMaxStageExpert(int level, int value) {
       CryptPlayerPrefs.SetInt(GetLevelSuffixKey(KeyUnlockedMaxStageExpert, level), value);
@@ -151,7 +151,7 @@ namespace fill {
     public static bool[] GetStageCompleteStateExpert(int level) {
       return CryptPlayerPrefs
         .GetBoolArray(GetLevelSuffixKey(KeyStageCompleteStateExpert, level),
-          100, false);
+          GameConst.MaxStage, false);
     }
 
     public static void SetStageCompleteStateExpert(int level, bool[] value) {
@@ -168,7 +168,7 @@ namespace fill {
       CryptPlayerPrefs.SetInt(GetLevelSuffixKey(KeyStageCompleteCountExpert, level), value);
 
       var sum = 0;
-      for (var i = 0; i < 5; i++) {
+      for (var i = 0; i < GameConst.LevelCount; i++) {
         var lv = i + 1;
         sum += GetStageCompleteCountExpert(lv);
       }
@@ -190,7 +190,7 @@ namespace fill {
     }
 
     public static int GetUnlockedMaxStageProfessional(int level) => CryptPlayerPrefs.GetInt(
-      GetLevelSuffixKey(KeyUnlockedMaxStageProfessional, level), 3);
+      GetLevelSuffixKey(KeyUnlockedMaxStageProfessional, level), GameConst.InitialUnlockedMaxStage);
 
     public static void SetUnlockedMaxStageProfessional(int level, int value) {
       CryptPlayerPrefs.SetInt(GetLevelSuffixKey(KeyUnlockedMaxStageProfessional, level), value);
@@ -199,7 +199,7 @@ namespace fill {
     public static bool[] GetStageCompleteStateProfessional(int level) {
       return CryptPlayerPrefs
         .GetBoolArray(GetLevelSuffixKey(KeyStageCompleteStateProfessional, level),
-          100, false);
+          GameConst.MaxStage, false);
     }
 
     public static void SetStageCompleteStateProfessional(int level, bool[] value) {
@@ -216,7 +216,7 @@ namespace fill {
       CryptPlayerPrefs.SetInt(GetLevelSuffixKey(KeyStageCompleteCountProfessional, level), value);
 
       var sum = 0;
-      for (var i = 0; i < 5; i++) {
+      for (var i = 0; i < GameConst.LevelCount; i++) {
         var lv = i + 1;
         sum += GetStageCompleteCountProfessional(lv);
       }
@@ -235,7 +235,7 @@ namespace fill {
     }
 
     public static int GetUnlockedMaxStageMaster(int level) => CryptPlayerPrefs.GetInt(
-      GetLevelSuffixKey(KeyUnlockedMaxStageMaster, level), 3);
+      GetLevelSuffixKey(KeyUnlockedMaxStageMaster, level), GameConst.InitialUnlockedMaxStage);
 
     public static void SetUnlockedMaxStageMaster(int level, int value) {
       CryptPlayerPrefs.SetInt(GetLevelSuffixKey(KeyUnlockedMaxStageMaster, level), value);
@@ -244,7 +244,7 @@ namespace fill {
     public static bool[] GetStageCompleteStateMaster(int level) {
       return CryptPlayerPrefs
         .GetBoolArray(GetLevelSuffixKey(KeyStageCompleteStateMaster, level),
-          100, false);
+          GameConst.MaxStage, false);
     }
 
     public static void SetStageCompleteStateMaster(int level, bool[] value) {
@@ -261,7 +261,7 @@ namespace fill {
       CryptPlayerPrefs.SetInt(GetLevelSuffixKey(KeyStageCompleteCountMaster, level), value);
 
       var sum = 0;
-      for (var i = 0; i < 5; i++) {
+      for (var i = 0; i < GameConst.LevelCount; i++) {
         var lv = i + 1;
         sum += GetStageCompleteCountMaster(lv);
       }

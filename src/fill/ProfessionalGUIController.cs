@@ -92,7 +92,7 @@ namespace fill
                 .SetMessageText(textManager.GetFormat(TextData.mode_locked_messsage,
                                                         mode.GetName(),
                                                         mode.GetNecessaryUnlockMode().GetName(),
-                                                        250))
+                                                        GameConst.ModeReleaseCompleteCount))
                 .SetPurchaseButtonLabelAndColor(textManager.GetText(TextData.mode_lock_panel_charenge_now), currentPrice, mode.GetModeColor());
             
             // 課金解放時のアクション

@@ -293,8 +293,8 @@ namespace fill {
             int now = StageModeExtension.GetUnlockedMaxStage(stageMode, level);
             if (unlockedMaxStage < now)
                 unlockedMaxStage = now;
-            if (unlockedMaxStage > 100)
-                unlockedMaxStage = 100;
+            if (unlockedMaxStage > GameConst.MaxStage)
+                unlockedMaxStage = GameConst.MaxStage;
 
             // The completed count is recounted from the whole array, so clearing a stage twice
             // does not count it twice.
@@ -314,7 +314,7 @@ namespace fill {
                     // The next mode is released after the summary reaches 250. This reads the
                     // summary after the new count is saved, so whether it includes this clear
                     // depends on PreferenceManager.
-                    if (PreferenceManager.StageCompleteCountSummaryBeginner >= 250) {
+                    if (PreferenceManager.StageCompleteCountSummaryBeginner >= GameConst.ModeReleaseCompleteCount) {
                         PreferenceManager.ReleasedExpert = true;
                     }
                     break;
@@ -323,7 +323,7 @@ namespace fill {
                     PreferenceManager.SetUnlockedMaxStageExpert(level, unlockedMaxStage);
                     PreferenceManager.SetStageCompleteCountExpert(level, total);
 
-                    if (PreferenceManager.StageCompleteCountSummaryExpert >= 250) {
+                    if (PreferenceManager.StageCompleteCountSummaryExpert >= GameConst.ModeReleaseCompleteCount) {
                         PreferenceManager.ReleasedProfessional = true;
                     }
                     break;
@@ -332,7 +332,7 @@ namespace fill {
                     PreferenceManager.SetUnlockedMaxStageProfessional(level, unlockedMaxStage);
                     PreferenceManager.SetStageCompleteCountProfessional(level, total);
 
-                    if (PreferenceManager.StageCompleteCountSummaryProfessional >= 250) {
+                    if (PreferenceManager.StageCompleteCountSummaryProfessional >= GameConst.ModeReleaseCompleteCount) {
                         PreferenceManager.ReleasedMaster = true;
                     }
                     break;

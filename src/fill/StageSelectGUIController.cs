@@ -48,10 +48,10 @@ namespace fill
 			var completeCount = stageMode.GetCompleteCount(level);
 			// Each level has a fixed 100 stages, so the total is written as a constant rather than
 			// read from data.
-			objTextCompleteCount.GetComponent<Text>().text = string.Format("{0} / {1}", completeCount, 100);
+			objTextCompleteCount.GetComponent<Text>().text = string.Format("{0} / {1}", completeCount, GameConst.MaxStage);
 
 			// The trophy shows only when every one of the 100 stages is complete.
-			objImageToophy.SetActive(completeCount >= 100);
+			objImageToophy.SetActive(completeCount >= GameConst.MaxStage);
 
 			ConfigureButtonState();
 		}
@@ -75,7 +75,7 @@ namespace fill
 
 			// completeState must hold at least 100 entries, one per stage, with index i for stage
 			// i + 1.
-			for( int i = 0; i < 100; i++ )
+			for( int i = 0; i < GameConst.MaxStage; i++ )
 			{
 				int stageNumber = (i + 1);
 

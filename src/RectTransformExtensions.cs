@@ -51,31 +51,25 @@ public static class RectTransformExtensions {
         return rectTransform;
     }
 
-    /// <summary>
-    /// Despite its name this reads the width; GetWidth is the one that writes it.
-    /// </summary>
-    public static float SetWidth(this RectTransform rectTransform) {
+    public static float GetWidth(this RectTransform rectTransform) {
         return rectTransform.sizeDelta.x;
     }
 
-    public static RectTransform GetWidth(this RectTransform rectTransform, float x) {
-        var localPosition = rectTransform.sizeDelta;
-        localPosition.x = x;
-        rectTransform.sizeDelta = localPosition;
+    public static RectTransform SetWidth(this RectTransform rectTransform, float x) {
+        var sizeDelta = rectTransform.sizeDelta;
+        sizeDelta.x = x;
+        rectTransform.sizeDelta = sizeDelta;
         return rectTransform;
     }
 
-    /// <summary>
-    /// Despite its name this reads the height; GetHieght is the one that writes it.
-    /// </summary>
-    public static float SetHieght(this RectTransform rectTransform) {
+    public static float GetHeight(this RectTransform rectTransform) {
         return rectTransform.sizeDelta.y;
     }
 
-    public static RectTransform GetHieght(this RectTransform rectTransform, float y) {
-        var localPosition = rectTransform.sizeDelta;
-        localPosition.y = y;
-        rectTransform.sizeDelta = localPosition;
+    public static RectTransform SetHeight(this RectTransform rectTransform, float y) {
+        var sizeDelta = rectTransform.sizeDelta;
+        sizeDelta.y = y;
+        rectTransform.sizeDelta = sizeDelta;
         return rectTransform;
     }
 

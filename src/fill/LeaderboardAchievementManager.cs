@@ -85,12 +85,12 @@ namespace fill {
       var completeCountMode = stageMode.GetCompleteCountSummary();
 
       // Same four-mode total as the leaderboard score, used for the 2000-stage achievement.
-      var completeCount2 = StageMode.Beginner.GetCompleteCountSummary()
+      var completeCountAll = StageMode.Beginner.GetCompleteCountSummary()
                            + StageMode.Expert.GetCompleteCountSummary()
                            + StageMode.Professional.GetCompleteCountSummary()
                            + StageMode.Master.GetCompleteCountSummary();
 
-      ReportProgressAndroid(stageMode, level, completeCount, completeCountMode, completeCount2);
+      ReportProgressAndroid(stageMode, level, completeCount, completeCountMode, completeCountAll);
     }
 
     private static void ReportProgressAndroid(StageMode stageMode,
@@ -99,22 +99,22 @@ namespace fill {
       int completeCountMode,
       int completeCountAll) {
       var firstAchievementID = getAchievementResourceIdFirst(stageMode, level);
-      var id = getAchievementResourceId10(stageMode, level);
-      var id2 = getAchievementResourceId50(stageMode, level);
-      var id3 = getAchievementResourceIdLevelAll(stageMode, level);
+      var achievementResourceId10 = getAchievementResourceId10(stageMode, level);
+      var achievementResourceId50 = getAchievementResourceId50(stageMode, level);
+      var achievementResourceIdLevelAll = getAchievementResourceIdLevelAll(stageMode, level);
       var achievementResourceIdModeAll = getAchievementResourceIdModeAll(stageMode);
       // The all-modes achievement has a fixed key, unlike the per-mode and per-level ones built
       // below.
-      var achievementKey = AchievementIdByKey("achievement_clear_all_stages");
+      var achievementResourceIdAll = AchievementIdByKey("achievement_clear_all_stages");
 
       // Reaching this method means a stage was cleared, so the first-clear achievement is always
       // sent as complete.
       ReportProgress(firstAchievementID, 100.0);
-      ReportProgress(id, GetProgressAchievement(completeCount, 10));
-      ReportProgress(id2, GetProgressAchievement(completeCount, 50));
-      ReportProgress(id3, GetProgressAchievement(completeCount, 100));
+      ReportProgress(achievementResourceId10, GetProgressAchievement(completeCount, 10));
+      ReportProgress(achievementResourceId50, GetProgressAchievement(completeCount, 50));
+      ReportProgress(achievementResourceIdLevelAll, GetProgressAchievement(completeCount, 100));
       ReportProgress(achievementResourceIdModeAll, GetProgressAchievement(completeCountMode, 500));
-      ReportProgress(achievementKey, GetProgressAchievement(completeCountAll, 2000));
+      ReportProgress(achievementResourceIdAll, GetProgressAchievement(completeCountAll, 2000));
     }
 
     /// <summary>
@@ -158,18 +158,18 @@ namespace fill {
     private static void ReportProgressiOS(StageMode stageMode, int level, int completeCount, int completeCountMode,
       int completeCountAll) {
       var prefix = stageMode.GetName().ToLower();
-      var achievementId = string.Format("clear_{0}_lv{1}_1_stages", prefix, level);
-      var achievementId2 = string.Format("clear_{0}_lv{1}_10_stages", prefix, level);
-      var achievementId3 = string.Format("clear_{0}_lv{1}_50_stages", prefix, level);
-      var achievementId4 = string.Format("clear_{0}_lv{1}_100_stages", prefix, level);
-      var achievementId5 = string.Format("clear_{0}_500_stages", prefix);
-      var achievementId6 = $"clear_2000_stages";
-      ReportProgress(achievementId, 100.0);
-      ReportProgress(achievementId2, GetProgressAchievement(completeCount, 10));
-      ReportProgress(achievementId3, GetProgressAchievement(completeCount, 50));
-      ReportProgress(achievementId4, GetProgressAchievement(completeCount, 100));
-      ReportProgress(achievementId5, GetProgressAchievement(completeCountMode, 500));
-      ReportProgress(achievementId6, GetProgressAchievement(completeCountAll, 2000));
+      var achievementId1 = string.Format("clear_{0}_lv{1}_1_stages", prefix, level);
+      var achievementId10 = string.Format("clear_{0}_lv{1}_10_stages", prefix, level);
+      var achievementId50 = string.Format("clear_{0}_lv{1}_50_stages", prefix, level);
+      var achievementId100 = string.Format("clear_{0}_lv{1}_100_stages", prefix, level);
+      var achievementId500 = string.Format("clear_{0}_500_stages", prefix);
+      var achievementId2000 = $"clear_2000_stages";
+      ReportProgress(achievementId1, 100.0);
+      ReportProgress(achievementId10, GetProgressAchievement(completeCount, 10));
+      ReportProgress(achievementId50, GetProgressAchievement(completeCount, 50));
+      ReportProgress(achievementId100, GetProgressAchievement(completeCount, 100));
+      ReportProgress(achievementId500, GetProgressAchievement(completeCountMode, 500));
+      ReportProgress(achievementId2000, GetProgressAchievement(completeCountAll, 2000));
     }
 
     private static void ReportProgress(string achievementID, double progress) {

@@ -320,7 +320,7 @@ public static class AdWrapper
     /// <summary>
     /// 動画広告表示完了コールバック
     /// </summary>
-    private static void ShowRewardCallBack(AdCategory arg1, bool isShown, bool isRewarded)
+    private static void ShowRewardCallBack(AdCategory category, bool isShown, bool isRewarded)
     {
         // Every result is pushed to subscribers, including not shown or not rewarded, so
         // subscribers must check both flags.

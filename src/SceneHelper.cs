@@ -43,18 +43,18 @@ public static class SceneHelper {
   }
 
   public static void LoadMainScene() {
-    var adManager = AdWrapper.ReturnTopListener;
+    var returnTopListener = AdWrapper.ReturnTopListener;
     // These subscriptions live only until the ad closes, when the Clear call below drops all of
     // them, the close handler included.
-    adManager.OnAdOpeningAsObservable().Subscribe(adCategory => {
+    returnTopListener.OnAdOpeningAsObservable().Subscribe(adCategory => {
         AnalyticsWrapper.LogAdEvent(AnalyticsWrapper.AdEventName.ad_show_interstitial_return);
       })
       .AddTo(compositeDisposable);
-    adManager.OnAdLeavingApplicationAsObservable().Subscribe(adCategory => {
+    returnTopListener.OnAdLeavingApplicationAsObservable().Subscribe(adCategory => {
         AnalyticsWrapper.LogAdEvent(AnalyticsWrapper.AdEventName.ad_click_interstitial_return);
       })
       .AddTo(compositeDisposable);
-    adManager.OnAdClosedAsObservable().Subscribe(adCategoy => {
+    returnTopListener.OnAdClosedAsObservable().Subscribe(adCategoy => {
         compositeDisposable.Clear();
       })
       .AddTo(compositeDisposable);

@@ -56,10 +56,10 @@ public class ShopDialog : MonoBehaviour
     {
         var hintItems = itemMaster
             .Where(item => item.Category == IAPItemMaster.ItemElement.ItemCategory.Hint)
-            .Select((item, index) => new { Ids= index, Item= item });
+            .Select((item, index) => new { Index= index, Item= item });
         foreach (var hint in hintItems)
         {
-            var cell = hintItemButtonList[hint.Ids];
+            var cell = hintItemButtonList[hint.Index];
             cell.PurchaseItemId = hint.Item.IdUnityIAP;
             cell.LocalizedPrice = hint.Item.LocalPrice;
             cell.LocalProductName = hint.Item.Name;
@@ -262,16 +262,16 @@ public class ShopDialog : MonoBehaviour
             ObserveOnMainThread().
             Subscribe(t=>
             {
-                var showResult = t.Item1;
-                var skipResult = t.Item2;
+                var isShown = t.Item1;
+                var isRewarded = t.Item2;
 
                 // 失敗時はメッセージを出す
-                // 失敗メッセージはshowResultとskipResultの値
-                if (!showResult)
+                // 失敗メッセージはisShownとisRewardedの値
+                if (!isShown)
                 {
                     dialogMgr.ShowInfoFailMovieHintByNoStockDialog();
                 }
-                else if (!skipResult)
+                else if (!isRewarded)
                 {
                     dialogMgr.ShowInfoFailMovieHintbySkipDialog();
                 }

@@ -15,7 +15,7 @@ public class UIParticleSystem : MonoBehaviour
 
 	public Vector2 ScreenSpaceStartPoint { get; set; }
 
-	Vector2 worldStartPoint;
+	Vector2 localStartPoint;
 
 	int cuurentCount;
 
@@ -25,7 +25,7 @@ public class UIParticleSystem : MonoBehaviour
 	{
 		// Turns the screen point into the parent's local space through the main camera. The result
 		// is then used as the local position of each particle.
-		RectTransformUtility.ScreenPointToLocalPointInRectangle (Parent, ScreenSpaceStartPoint, Camera.main, out worldStartPoint);
+		RectTransformUtility.ScreenPointToLocalPointInRectangle (Parent, ScreenSpaceStartPoint, Camera.main, out localStartPoint);
 		for (cuurentCount = ParticleCount; cuurentCount-- > 0;) {
 			Create ();
 		}
@@ -43,7 +43,7 @@ public class UIParticleSystem : MonoBehaviour
 
 		uiParticle.Alpha = 1.0f;
 		uiParticle.Scale = Random.Range (0.2f, 0.4f);
-		uiParticle.Position (worldStartPoint.x, worldStartPoint.y);
+		uiParticle.Position (localStartPoint.x, localStartPoint.y);
 		// Random direction in whole degrees from 0 to 358, since the int Random.Range excludes its
 		// upper bound, and speed from 200 to 1600.
 		uiParticle.Velocity (Random.Range (0, 359), 100 * Random.Range (2f, 16f));

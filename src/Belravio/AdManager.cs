@@ -138,15 +138,15 @@ namespace Belravio
 				{
 					// The text size is one fifteenth of the width reported by NativeUtilsPlugin.
 					// For example, a width of 1080 gives a size of 72.
-					var unit = NativeUtilsPlugin.GetWidth()/15f;
+					var textSize = NativeUtilsPlugin.GetWidth()/15f;
 					jFrameLayout = new AndroidJavaObject("android.widget.FrameLayout", jActivity);
 					var textView = new AndroidJavaObject("android.widget.TextView", jActivity);
 					// The background is black at alpha 204 of 255, which is about 80 percent
 					// opaque.
-					var textColor = new AndroidJavaClass("android.graphics.Color").CallStatic<int>("argb", 204, 0, 0, 0);
-					textView.Call("setBackgroundColor", textColor);
+					var backgroundColor = new AndroidJavaClass("android.graphics.Color").CallStatic<int>("argb", 204, 0, 0, 0);
+					textView.Call("setBackgroundColor", backgroundColor);
 					textView.Call("setText", "Loading .."); 
-					textView.Call("setTextSize", unit); 
+					textView.Call("setTextSize", textSize); 
 					textView.Call("setTextColor", new AndroidJavaClass("android.graphics.Color").GetStatic<int>("WHITE"));  
 					textView.Call("setGravity", new AndroidJavaClass("android.view.Gravity").GetStatic<int>("CENTER"));
 					jFrameLayout.Call("addView", textView);

@@ -96,7 +96,7 @@ public static class AdWrapper
 
     /// <summary>
     /// 起動時広告の表示に失敗した場合は、そのまま通知をさせて制御を返す。
-    /// <see cref="FillMenuManager"/> 
+    /// <see cref="ManagerSceneController"/> 
     /// </summary>
     public static void ShowBoot()
     {
